@@ -1,0 +1,6 @@
+using Orbbec;
+
+public interface ICheckSkeleton
+{
+    EventEnum compare(OrbbecUser cUser, OrbbecUser pUser);
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class CreateCGBGScripts : MonoBehaviour {
+
+    private void Start() {
+        if(FindObjectOfType<PlayCGBackGround>() == null) {
+            GameObject go = new GameObject("CGBG", typeof(PlayCGBackGround));
+            Destroy(this.gameObject);
+        }
+    }
+
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+using System.Collections;
+using DG.Tweening;
+
+public class Fly_Enemy : F_Enemy_Status {
+    #region Var
+    private Vector3 dir;
+    private bool IsMove;
+    #endregion
+
+    public override void Start()
+    {
+        base.Start();
+        name = EnemyName.Fly;
+    }
+    public override void OnEnable()
+    {
+        base.OnEnable();
+        dir = Random.Range(0, 2) == 0 ? Vector3.left : Vector3.right;
+        IsMove = true;
+    }
+
+    // Update is called once per frame
+    public override void Update()
+    {
+        base.Update();
+        if (!IsDead)
+        {
+            if (IsMove)
+            {
+                transform.position += status.CurrentMoveSpeed * dir * Time.deltaTime;
+            }
+
+            if (transform.position.x < LMaxX || transform.position.x > RMaxX)
+            {
+                if (IsMove)
+                {
+                    IsMove = false;
+                    StartCoroutine(Rotation());
+                }
+            }
+
+        }
+    }
+
+    IEnumerator Rotation()
+    {
+        float ran = Random.Range(2, 5);
+        dir *= -1;
+        yield return new WaitForSeconds(ran);
+        IsMove = true;
+        yield return null;
+    }
+
+    private void OnDisable()
+    {
+        StopCoroutine(Rotation());
+    }
+}
