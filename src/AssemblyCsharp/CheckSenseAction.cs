@@ -1,7 +1,5 @@
 public delegate bool IsInvokeEvent();
 
-public delegate void _EventValue(System.Object _data = null);
-
 public delegate void StartEvent();
 
 public delegate void UpdateEvent();
@@ -29,5 +27,7 @@ public enum CurrentGameInterface
     CGIdleScene,
     CGIdleIngMainGameScene,
     MainGameScene,
-    TheEnd
+    TheEnd,
+    None,
+    InitCG
 }

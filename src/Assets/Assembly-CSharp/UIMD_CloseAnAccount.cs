@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine.UI;
-using DG.Tweening.Plugins.Options;
 
 public class UIMD_CloseAnAccount : UIBase
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 using Orbbec;
 
 public class CheckDistanceHelper : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Android;
 using DG.Tweening;
 public class Move_Pedal : F_Pedal_Status
 {

@@ -25,7 +25,7 @@ public class UIMD_UserDistinguish :UIBase{
 			if(StaticManager.IsUserEnterGame)//如果有玩家进入游戏
 			{
 				
-				if(!IsGoOnGame && StaticManager.CurrentGame==CurrentGameInterface.MainGameScene)//核心玩法首页玩家扫描
+				if(!IsGoOnGame && StaticManager.CurrentGame==CurrentGameInterface.MainIdleScene)//核心玩法首页玩家扫描
 				{
 					IsGoOnGame=true;
 					//扫描区域加载动画
