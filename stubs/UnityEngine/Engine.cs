@@ -32,6 +32,11 @@ namespace UnityEngine
         /// <summary>Host: forgets every object, scene, asset and clock, as a fresh start of the player.</summary>
         public static void Reset()
         {
+            foreach (GameObject g in objects)
+            {
+                g.destroyed = true;
+                g.components.ForEach(c => c.destroyed = true);
+            }
             objects.Clear(); behaviours.Clear(); deferred.Clear(); destroyQueue.Clear(); coroutines.Clear();
             invokes.Clear(); scenes.Clear(); assets.Clear(); Physics.Reset(); DG.Tweening.DOTween.tweens.Clear();
             loadRequest = -1; Scene = null; HasQuit = false; Exceptions = 0;
@@ -100,9 +105,9 @@ namespace UnityEngine
             foreach (Behaviour b in behaviours.ToArray())
                 if (b.isActiveAndEnabled && !b.destroyed) (b as AudioSource)?.Tick();
             Call("LateUpdate");
+            if (loadRequest >= 0) Load(loadRequest);
             foreach (Object o in destroyQueue.ToArray()) DestroyNow(o);
             destroyQueue.Clear();
-            if (loadRequest >= 0) Load(loadRequest);
             behaviours.RemoveAll(b => b.destroyed);
             objects.RemoveAll(g => g.destroyed);
             Input.previous = new HashSet<KeyCode>(Input.held);
