@@ -126,7 +126,8 @@ public static class Scenes
             go.tag = Tags.Pedal;
             go.transform.localScale = new Vector3(1, 1, 0.3f);
             Box(go, new Vector3(2, 0.5f, 4), false);
-            set?.Invoke(go.AddComponent<T>());
+            T pedal = go.AddComponent<T>();
+            set?.Invoke(pedal);
         });
         Pedal<Fixed_Pedal>("Fixed_Pedal");
         Pedal<Broken_Pedal>("Broken_Pedal");

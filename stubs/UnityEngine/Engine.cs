@@ -91,6 +91,7 @@ namespace UnityEngine
                 Time.inFixed = false;
             }
             Call("Update");
+            DG.Tweening.DOTween.Update();
             foreach (var call in invokes.Where(i => i.at <= Time.time + 1e-5f).ToList())
             {
                 invokes.Remove(call);
@@ -99,7 +100,6 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToArray())
                 if (!c.done && c.frame < Time.frameCount && c.Ready()) Step(c);
             coroutines.RemoveAll(c => c.done);
-            DG.Tweening.DOTween.Update();
             foreach (Behaviour b in behaviours.ToArray())
                 if (b.isActiveAndEnabled && !b.destroyed) (b as Animator)?.Tick();
             foreach (Behaviour b in behaviours.ToArray())
@@ -340,7 +340,7 @@ namespace UnityEngine
                     if (t.IsArray) copy[i] = Copy(list[i], map); else copy.Add(Copy(list[i], map));
                 return copy;
             }
-            if (t.Assembly == typeof(Engine).Assembly || !t.IsDefined(typeof(SerializableAttribute), false)) return value;
+            if (t.Assembly == typeof(Engine).Assembly || t.Assembly == typeof(object).Assembly || !t.IsDefined(typeof(SerializableAttribute), false)) return value;
             object made = Activator.CreateInstance(t, true);
             CopyFields(value, made, map, t);
             return made;
