@@ -82,3 +82,22 @@ static class Spawn
         return Game.M.EnemyCreateAndRecycle_Instance.EnemyObj.Last();
     }
 }
+
+static class Person
+{
+    public const string Arrive = "0 user 1 0 2500";
+    public static readonly string[] RightHand45 = { "0 joint 1 RightElbow 380 180 2500", "0 joint 1 RightHand 580 -20 2500" };
+    public static readonly string[] RightHandUp = { "0 joint 1 RightElbow 250 500 2500", "0 joint 1 RightHand 300 700 2500" };
+    public static readonly string[] ArmsDown = { "0 joint 1 RightElbow 200 100 2500", "0 joint 1 RightHand 200 -150 2500" };
+
+    /// <summary>The camera's way into play: a person steps in and skips the guide with the right hand at 45 degrees.</summary>
+    public static void Play()
+    {
+        Game.Boot();
+        Game.Run(1, Arrive);
+        Game.RunUntil(() => Game.M.UIManager_Instance._UIMD_NewbieGuide.IsOpenUserExit || CheckSingleSkeletonMaster.Instance.IsCheckUserExit, 12);
+        Game.Run(3, RightHand45);
+        Game.Run(0, ArmsDown);
+        Game.RunUntil(() => Game.Data.IsStartGame, 40);
+    }
+}
