@@ -5,18 +5,6 @@ using Xunit;
 
 public class EndTests
 {
-    /// <summary>The jelly, on its last life, meets an enemy; returns the height it dies at.</summary>
-    static float LoseTheLastLife()
-    {
-        Game.RunUntil(() => !Game.M.Player_Status_Instance.IsBeInJured, 20);
-        Game.M.Player_Status_Instance.status.CurrentHealth = 1;
-        Game.Data.protectionCover.CurrentRemainingTime = 0;
-        Spawn.Enemy(Game.Player.position);
-        Game.RunUntil(() => Game.M.Player_Status_Instance.status.CurrentHealth == 0, 1);
-        Assert.Equal(0, Game.M.Player_Status_Instance.status.CurrentHealth);
-        return Game.Player.position.y;
-    }
-
     [Fact]
     public void J12_TheLastLifeEndsInAStarShowerASettlementAndTheStandbyScreen()
     {
@@ -28,7 +16,7 @@ public class EndTests
         Spawn.Enemy(Game.Player.position + Vector3.up * 8);
         Game.Run(0.4f);
         int kills = data.KillFlyEnemyNum;
-        LoseTheLastLife();
+        Game.LoseTheLastLife();
         Game.RunUntil(() => Game.FindAll<StarFun>().Length > 0, 3);
         Assert.NotEmpty(Game.FindAll<StarFun>());
         Assert.True(Game.Playing(SoundName.gameover));
@@ -52,7 +40,7 @@ public class EndTests
     {
         Game.PlayInEditor();
         Game.Data.CurrentPlayerMoveHeight = 15001;
-        LoseTheLastLife();
+        Game.LoseTheLastLife();
         Game.RunUntil(() => Game.M.UIManager_Instance.CurrentInterfaceStage == InterfaceStage.End, 60);
         Assert.Equal(150010, Game.Data.TotalScore);
         Assert.Equal("S", Game.M.UIManager_Instance._UIMD_CloseAnAccount.transform.Find("Grade").GetComponent<UnityEngine.UI.Image>().sprite.name);
@@ -72,7 +60,7 @@ public class EndTests
         Assert.NotEmpty(Game.M.GameObjectPool_Instance.dic["ScoreLineEfc"]);
         Assert.Equal(9, Game.FindAll<MinimumPassingScoreRam>().Length);
         Game.RunUntil(() => Game.Data.usePropStatus == PlayerUserPropStatus.None, 5);
-        float death = LoseTheLastLife();
+        float death = Game.LoseTheLastLife();
         Game.RunUntil(() => Game.M.UIManager_Instance.CurrentInterfaceStage == InterfaceStage.End, 90);
         int[] lines = File.ReadAllText(Path.Combine(Game.Folder, "config.txt")).Trim().Split('/').Select(int.Parse).ToArray();
         Assert.Equal(10, lines.Length);

@@ -62,6 +62,18 @@ static class Game
         }
     }
 
+    /// <summary>The jelly, on its last life, meets an enemy; returns the height it dies at.</summary>
+    public static float LoseTheLastLife()
+    {
+        RunUntil(() => !M.Player_Status_Instance.IsBeInJured, 20);
+        M.Player_Status_Instance.status.CurrentHealth = 1;
+        Data.protectionCover.CurrentRemainingTime = 0;
+        Spawn.Enemy(Player.position);
+        RunUntil(() => M.Player_Status_Instance.status.CurrentHealth == 0, 1);
+        Xunit.Assert.Equal(0, M.Player_Status_Instance.status.CurrentHealth);
+        return Player.position.y;
+    }
+
     public static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
     public static T[] FindAll<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>();
     public static bool Playing(SoundName sound) => M.SoundManager_Instance.IsPlaying(sound);
