@@ -109,6 +109,9 @@ public class PlayTests
         Assert.InRange(data.SweetMultiple, 2, 9);
         Assert.Equal(Game.M.UIManager_Instance._UIMD_Other.SweetsUI[data.SweetMultiple - 1], Game.M.UIManager_Instance._UIMD_Other.SweetUI.sprite);
         Assert.True(data.sweet.CurrentRemainingTime > 9);
+        int height = data.CurrentPlayerMoveHeight;
+        Game.Climb(4, () => data.CurrentPlayerMoveHeight > height);
+        Assert.Equal(height + data.SweetMultiple, data.CurrentPlayerMoveHeight);
 
         Eat(ResourceName.ProtectionCover_Prop);
         Assert.True(data.protectionCover.CurrentRemainingTime > 9);
