@@ -234,7 +234,8 @@ public class PlayTests
         }
         Assert.False(Game.M.Player_Status_Instance.IsBeInJured);
         Assert.Equal(2, Game.M.Player_Status_Instance.status.CurrentHealth);
-        Assert.Equal(2, Game.M.UIManager_Instance._UIMD_Health.transform.Find("TrueColorHealth").Cast<Transform>().Count(l => l.gameObject.activeSelf));
+        Transform lives = Game.M.UIManager_Instance._UIMD_Health.transform.Find("TrueColorHealth");
+        Assert.Equal(2, Enumerable.Range(0, lives.childCount).Count(i => lives.GetChild(i).gameObject.activeSelf));
         Assert.True(black > 0.99f && speech > 0.99f, black + " " + speech);
         Assert.Equal(4, Game.M.PedalCreateAndRecycle_Instance.PedalObj.Min(p => p.transform.position.y));
         Assert.True(Game.M.Player_Controller_Instance.IsMove);

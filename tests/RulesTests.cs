@@ -77,7 +77,7 @@ public class RulesTests
         Game.Run(1);
         Transform score = Game.M.UIManager_Instance._UIMD_Other.ScoreParent;
         Game.M.TypeManager_Instance.SetTypeface(TypefaceName.Score, score, 305);
-        Image[] digits = score.Cast<Transform>().Select(t => t.GetComponent<Image>()).ToArray();
+        Image[] digits = Enumerable.Range(0, score.childCount).Select(i => score.GetChild(i).GetComponent<Image>()).ToArray();
         Assert.Equal(new[] { "Score_5", "Score_0", "Score_3" }, digits.Take(3).Select(d => d.sprite.name));
         Assert.All(digits.Take(3), d => Assert.True(d.gameObject.activeSelf));
         Assert.All(digits.Skip(3), d => Assert.False(d.gameObject.activeSelf));

@@ -11,7 +11,7 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        [System.NonSerialized] public float crossFadeAlpha = 1;
+        [System.NonSerialized] float crossFadeAlpha = 1;
         public RectTransform rectTransform => GetComponent<RectTransform>();
         /// <summary>Fades the drawn alpha (not color) over duration.</summary>
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) =>
