@@ -101,9 +101,7 @@ namespace UnityEngine
                 if (!c.done && c.frame < Time.frameCount && c.Ready()) Step(c);
             coroutines.RemoveAll(c => c.done);
             foreach (Behaviour b in behaviours.ToArray())
-                if (b.isActiveAndEnabled && !b.destroyed) (b as Animator)?.Tick();
-            foreach (Behaviour b in behaviours.ToArray())
-                if (b.isActiveAndEnabled && !b.destroyed) (b as AudioSource)?.Tick();
+                if (b.isActiveAndEnabled && !b.destroyed) b.Tick();
             Call("LateUpdate");
             if (loadRequest >= 0) Load(loadRequest);
             foreach (Object o in destroyQueue.ToArray()) DestroyNow(o);

@@ -58,7 +58,7 @@ namespace UnityEngine
             source.Play();
         }
 
-        internal void Tick()
+        internal override void Tick()
         {
             if (!playing) { if (oneShot) Destroy(gameObject); return; }
             time += Time.unscaledDeltaTime;
@@ -89,7 +89,7 @@ namespace UnityEngine
         public void Play(string stateName) { state = stateName; stateTime = 0; fired = 0; }
         internal override void EngineEnable() { if (defaultState != null) Play(defaultState); }
 
-        internal void Tick()
+        internal override void Tick()
         {
             if (state == null || !events.TryGetValue(state, out var list)) return;
             stateTime += Time.deltaTime;

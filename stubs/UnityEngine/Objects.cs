@@ -147,6 +147,8 @@ namespace UnityEngine
         }
         public bool isActiveAndEnabled => on && go.activeInHierarchy;
         internal virtual void EngineEnable() { }
+        /// <summary>The engine's own frame work of a component (animation, audio).</summary>
+        internal virtual void Tick() { }
     }
 
     public class MonoBehaviour : Behaviour
