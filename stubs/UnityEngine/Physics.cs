@@ -13,14 +13,14 @@ namespace UnityEngine
         public bool isTrigger;
         internal virtual Vector3 Size => Vector3.one;
         internal virtual Vector3 Center => Vector3.zero;
-        internal Vector3 Min => transform.TransformPoint(Center) - Extents;
-        internal Vector3 Max => transform.TransformPoint(Center) + Extents;
-        Vector3 Extents
+        /// <summary>The collider's world box, corners min and max.</summary>
+        internal (Vector3 min, Vector3 max) Box
         {
             get
             {
-                Vector3 s = Vector3.Scale(Size, transform.lossyScale) / 2;
-                return new Vector3(System.Math.Abs(s.x), System.Math.Abs(s.y), System.Math.Abs(s.z));
+                Vector3 c = transform.TransformPoint(Center), s = Vector3.Scale(Size, transform.lossyScale) / 2;
+                var extents = new Vector3(System.Math.Abs(s.x), System.Math.Abs(s.y), System.Math.Abs(s.z));
+                return (c - extents, c + extents);
             }
         }
         internal bool Live => enabled && !destroyed && gameObject.activeInHierarchy;
@@ -48,10 +48,8 @@ namespace UnityEngine
         /// <summary>Moves; a downward move stops on top of the first solid collider in its way.</summary>
         public void Move(Vector3 motion)
         {
-            float top = 0;
-            Collider hit = motion.y < 0 ? Physics.Land(this, motion, out top) : null;
+            Collider hit = Physics.Land(this, ref motion);
             grounded = hit != null;
-            if (hit != null) motion.y = top - Min.y;
             transform.position += motion;
             if (hit == null) return;
             var info = new ControllerColliderHit { collider = hit };
@@ -91,21 +89,25 @@ namespace UnityEngine
             Engine.Find(typeof(Collider)).Cast<Collider>()
                 .Where(c => c.Live && !c.isTrigger && !(c is CharacterController) && c.gameObject != self.gameObject);
 
-        /// <summary>The highest solid top the collider's bottom passes on its way down by motion.y.</summary>
-        internal static Collider Land(Collider self, Vector3 motion, out float top)
+        /// <summary>The highest solid top the collider's bottom passes on its way down by motion.y, if any;
+        /// motion then stops on it.</summary>
+        internal static Collider Land(Collider self, ref Vector3 motion)
         {
-            Vector3 min = self.Min + new Vector3(motion.x, 0, motion.z), max = self.Max + new Vector3(motion.x, 0, motion.z);
+            if (motion.y >= 0) return null;
+            var (min, max) = self.Box;
+            Vector3 side = new Vector3(motion.x, 0, motion.z);
             Collider best = null;
-            top = float.MinValue;
+            float top = float.MinValue;
             foreach (Collider c in Solid(self))
             {
-                Vector3 cMax = c.Max;
-                if (cMax.y <= min.y + 0.01f && cMax.y >= min.y + motion.y && cMax.y > top && Collider.Across(min, max, c.Min, cMax))
+                var (cMin, cMax) = c.Box;
+                if (cMax.y <= min.y + 0.01f && cMax.y >= min.y + motion.y && cMax.y > top && Collider.Across(min + side, max + side, cMin, cMax))
                 {
                     best = c;
                     top = cMax.y;
                 }
             }
+            if (best != null) motion.y = top - min.y;
             return best;
         }
 
@@ -118,16 +120,12 @@ namespace UnityEngine
                 body.velocity *= System.Math.Max(0, 1 - body.drag * dt);
                 Vector3 motion = body.velocity * dt;
                 Collider own = body.GetComponents<Collider>().FirstOrDefault(c => c.Live && !c.isTrigger);
-                if (own != null && motion.y < 0 && Land(own, motion, out float top) != null)
-                {
-                    motion.y = top - own.Min.y;
-                    body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z);
-                }
+                if (own != null && Land(own, ref motion) != null) body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z);
                 body.transform.position += motion;
             }
 
             var live = Engine.Find(typeof(Collider)).Cast<Collider>().Where(c => c.Live)
-                .Select(c => (c, min: c.Min, max: c.Max)).OrderBy(e => e.min.y).ToList();
+                .Select(c => { var (min, max) = c.Box; return (c, min, max); }).OrderBy(e => e.min.y).ToList();
             var nowTriggers = new HashSet<(Collider, Collider)>();
             var nowContacts = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < live.Count; i++)
