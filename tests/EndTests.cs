@@ -66,5 +66,10 @@ public class EndTests
         Assert.Equal(10, lines.Length);
         Assert.All(Enumerable.Range(0, 10), i => Assert.Equal(death + 150 * (9 - i), lines[i], 1f));
         Assert.Equal(Vector3.one, Game.M.UIManager_Instance._UIMD_CloseAnAccount.transform.Find("Rank").localScale);
+
+        // the next game's lines stand where the last one saved them
+        Game.RunUntil(() => StaticManager.CurrentGame == CurrentGameInterface.MainIdleScene, 15);
+        Game.Run(1);
+        Assert.Equal(lines.Reverse(), Game.FindAll<MinimumPassingScoreRam>().Select(r => (int)r.transform.position.y).OrderBy(y => y));
     }
 }

@@ -22,12 +22,11 @@ public class MinimumPassingScore : MonoBehaviour {
 
     private void InitConfigFile() {
         txt = new FileInfo(path);
-        if (txt.Exists) {
-            txt.Delete();
+        if (!txt.Exists) {
+            txtWriter = txt.CreateText();
+            txtWriter.WriteLine("1600/1450/1300/1150/1000/850/700/550/400/250");
+            txtWriter.Close();
         }
-        txtWriter = txt.CreateText();
-        txtWriter.WriteLine("1600/1450/1300/1150/1000/850/700/550/400/250");
-        txtWriter.Close();
 
         StreamReader ReadParamter = new StreamReader(path);
         ScoresHeight = ReadParamter.ReadLine().Split('/');
