@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -33,6 +34,27 @@ public class EndTests
         Assert.Equal(0, Game.Data.TotalScore);
         Assert.True(Game.Playing(SoundName.StandbyInterfaceBG));
         Assert.Equal(0, Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TheStarMapIsReadAlikeWhereTheDecimalSeparatorIsAComma()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Game.Boot();
+            string assets = Directory.CreateDirectory(Path.Combine(Game.Folder, "StreamingAssets")).FullName;
+            File.Copy(Path.Combine(Application.streamingAssetsPath, "Map.CSV"), Path.Combine(assets, "Map.CSV"));
+            File.WriteAllText(Path.Combine(assets, "StarMap.csv"), "-1.5_Star,2.5_Star,0_None\r");
+            Application.streamingAssetsPath = assets;
+            Game.Run(1);
+            DeadCreateStar shower = Game.M.DeadCreateStar_Instance;
+            shower.StartCoroutine(shower.CreateStar(6));
+            Game.Run(0.5f);
+            Assert.Equal(new[] { -1.5f, 2.5f, -1.5f, 2.5f }, shower.starObj.Select(s => s.transform.position.x));
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]

@@ -76,7 +76,7 @@ public class ReadTxTConfig : MonoBehaviour
                 for (int z = 0; z < data.Length - 1; z++)
                 {
                     string[] data2 = data[z].Split('_');
-                    areaNumberCreate[i].createConfig[j].posConfig[z].PosX = float.Parse(data2[0]);
+                    areaNumberCreate[i].createConfig[j].posConfig[z].PosX = float.Parse(data2[0], System.Globalization.CultureInfo.InvariantCulture);
                     areaNumberCreate[i].createConfig[j].posConfig[z].Pedal = (PedalType)System.Enum.Parse(typeof(PedalType), data2[1]);
                     areaNumberCreate[i].createConfig[j].posConfig[z].Prop = (PropType)System.Enum.Parse(typeof(PropType), data2[2]);
                 }

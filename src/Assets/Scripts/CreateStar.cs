@@ -47,7 +47,7 @@ public class DeadCreateStar : MonoBehaviour {
 
                     string[] strs = Map.MapData[i][j][z].Split('_');
 
-                    propPerty.posX = float.Parse(strs[0]);
+                    propPerty.posX = float.Parse(strs[0], System.Globalization.CultureInfo.InvariantCulture);
 
                     propPerty.prop = (DeadCreatePropType)Enum.Parse(typeof(DeadCreatePropType), strs[1]);
 
