@@ -21,6 +21,9 @@ public class EventManagerTests
         events.DispatchListener(EventEnum.UserLost, false);
         events.ClearListener(EventEnum.UserLost);
         events.DispatchListener(EventEnum.UserLost, true);
+        events.AddListener(EventEnum.Wing, first);
+        events.RemoveListener(EventEnum.Wing, first);
+        events.DispatchListener(EventEnum.Wing, true);
 
         Assert.Equal(new object[] { true, "second True", "second False" }, heard);
         Assert.Null(events.GetEvent(EventEnum.UserLost));

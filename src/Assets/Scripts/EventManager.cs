@@ -30,6 +30,9 @@ public class EventManager : MonoBehaviour {
             return;
         }
         EventBox[en] -= evt;
+        if (EventBox[en] == null) {
+            EventBox.Remove(en);
+        }
     }
     public void ClearListener(EventEnum en) {
         if (!EventBox.ContainsKey(en)) {
