@@ -31,6 +31,17 @@ public class RulesTests
         Assert.Empty(pool.dic["Star"]);
     }
 
+    [Fact]
+    public void TheSpringsTransformMoveGoesDownAtTheDownwardSpeed()
+    {
+        Engine.Reset();
+        var spring = new GameObject("Jelly").AddComponent<PhysicsSpring>();
+        spring.SetDefaultMoveSpeed(30);
+        Engine.Frame();
+        spring.TransMove(false);
+        Assert.Equal(-10 * Time.deltaTime, spring.transform.position.y, 4);
+    }
+
     class CountingPanel : UIBase
     {
         public int Count;

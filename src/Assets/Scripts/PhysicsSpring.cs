@@ -84,7 +84,7 @@ public class PhysicsSpring : MonoBehaviour {
         if (IsJumpUpOrDown) {
             transform.position += GetPos(true);
         } else {
-            transform.position -= GetPos(true);
+            transform.position += GetPos(false);
         }
     }
 
