@@ -28,6 +28,10 @@ public class ReadCSV
     {
         WWW www = new WWW(GetStreamingAssetsPlatFormPath() + path);
         yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            yield break;
+        }
 
 
         string[] areas = www.text.Split('#');

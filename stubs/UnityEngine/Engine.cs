@@ -376,6 +376,7 @@ namespace UnityEngine
     {
         readonly int frame = Time.frameCount;
         public string text { get; }
+        public string error { get; }
         public bool isDone => Time.frameCount > frame;
         public WWW(string url)
         {
@@ -383,7 +384,7 @@ namespace UnityEngine
             string path = jar >= 0 ? Path.Combine(Application.streamingAssetsPath, url.Substring(jar + 9))
                 : url.StartsWith("file://") ? url.Substring(7) : url;
             try { text = File.ReadAllText(path); }
-            catch (IOException) { text = ""; }
+            catch (IOException e) { text = ""; error = e.Message; }
         }
     }
 

@@ -30,7 +30,7 @@ public class UIMD_Loading : UIBase {
         CheckSingleSkeletonMaster.Instance.IsCheckUserExit = false;
         StaticManager.Instance.UIManager_Instance.SetCurrentInterfaceStage(InterfaceStage.Loading);
         StaticManager.Instance.UIManager_Instance.BlackTransitionalperiod(0, 1);
-        StartCoroutine(LoadLoading());
+        StartCoroutine("LoadLoading");
         if (CheckSingleSkeletonMaster.Instance != null)
             CheckSingleSkeletonMaster.Instance.IsCheckUserQuit = true;
         yield return new WaitForSeconds(1f);

@@ -36,7 +36,7 @@ public class Fly_Enemy : F_Enemy_Status {
                 if (IsMove)
                 {
                     IsMove = false;
-                    StartCoroutine(Rotation());
+                    StartCoroutine("Rotation");
                 }
             }
 
@@ -54,6 +54,6 @@ public class Fly_Enemy : F_Enemy_Status {
 
     private void OnDisable()
     {
-        StopCoroutine(Rotation());
+        StopCoroutine("Rotation");
     }
 }

@@ -51,7 +51,7 @@ public class CheckDistanceHelper : MonoBehaviour
 				if (curCOM.z > 0 && curCOM.z < NearestDistance) NearestDistance = curCOM.z;
 			}
 			activeNear = curUserIDs.Length > 0 && NearestDistance < TooNearDistance;
-			activeFar = curUserIDs.Length > 0 && NearestDistance > TooFarDistance;
+			activeFar = curUserIDs.Length > 0 && NearestDistance > TooFarDistance && NearestDistance < float.MaxValue;
 		}
 
 		#endregion

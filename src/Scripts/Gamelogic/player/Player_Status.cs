@@ -154,9 +154,9 @@ public class Player_Status : MonoBehaviour {
     }
     public void GameEndCallBack() {
         SoundName name = SoundName.ScoreC;
-        if (StaticManager.Instance.GameMainData_Instance.TotalScore >= 10000) {
+        if (StaticManager.Instance.GameMainData_Instance.TotalScore > 100000) {
             name = SoundName.ScoreA;
-        } else if (StaticManager.Instance.GameMainData_Instance.TotalScore >= 50000) {
+        } else if (StaticManager.Instance.GameMainData_Instance.TotalScore > 50000) {
             name = SoundName.ScoreB;
         }
         StaticManager.Instance.SoundManager_Instance.StopSound(name, 2.0f);

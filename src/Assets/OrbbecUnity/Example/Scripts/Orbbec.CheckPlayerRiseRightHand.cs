@@ -13,7 +13,7 @@ public class CheckPlayerRiseRightHand : CheckSkeletonBase
         Vector3 curNeckPos = OrbbecManager.Instance.GetSkeletonWorldPos(UserTrackerID, SkeletonType.Neck, ref confidence);
         Vector3 curRightHandPos = OrbbecManager.Instance.GetSkeletonWorldPos(UserTrackerID, SkeletonType.RightHand, ref confidence);
         Vector3 curLeftHandPos = OrbbecManager.Instance.GetSkeletonWorldPos(UserTrackerID, SkeletonType.LeftHand, ref confidence);
-        return (curRightHandPos.y > curNeckPos.y && curRightHandPos.y > curLeftHandPos.y) ? EventEnum.LiftLeftHands : EventEnum.None;
+        return (curRightHandPos.y > curNeckPos.y && curRightHandPos.y > curLeftHandPos.y) ? EventEnum.LiftRightHands : EventEnum.None;
     }
 
     public override EventEnum compare(OrbbecUser curUser)
