@@ -37,7 +37,7 @@ public class EndTests
     }
 
     [Fact]
-    public void TheStarMapIsReadAlikeWhereTheDecimalSeparatorIsAComma()
+    public void TheStarMapAndThePedalMapAreReadAlikeWhereTheDecimalSeparatorIsAComma()
     {
         CultureInfo culture = CultureInfo.CurrentCulture;
         CultureInfo.CurrentCulture = new CultureInfo("de-DE");
@@ -53,6 +53,8 @@ public class EndTests
             shower.StartCoroutine(shower.CreateStar(6));
             Game.Run(0.5f);
             Assert.Equal(new[] { -1.5f, 2.5f, -1.5f, 2.5f }, shower.starObj.Select(s => s.transform.position.x));
+            Assert.All(Game.M.ReadTxTConfig_Instance.areaNumberCreate.SelectMany(a => a.createConfig).SelectMany(r => r.posConfig),
+                p => Assert.InRange(p.PosX, -4.5f, 4.5f));
         }
         finally { CultureInfo.CurrentCulture = culture; }
     }
