@@ -29,7 +29,7 @@ public class UIMD_OrbbecDepthMap : UIBase
             StartCoroutine(ShowCharacterDistinguishDepthMap());
 
 
-            StartCoroutine(ShowGameMainDepthMa());
+            StartCoroutine(ShowGameMainDepthMap());
 
             StartCoroutine(ShowUserLostDepthMap());
         };
@@ -62,7 +62,7 @@ public class UIMD_OrbbecDepthMap : UIBase
         }
         LostGameDepthMap.DOFade(1, 1).SetUpdate(true);
     }
-    IEnumerator ShowGameMainDepthMa()
+    IEnumerator ShowGameMainDepthMap()
     {
 
         while (MainGameDepthMap.texture == null)

@@ -5,13 +5,13 @@ public class UIMD_OrbbecUserLost : UIBase
 {
     GameObject CharacterLost;        
 
-    UnityEngine.UI.Image UserLostHansUpDepth;
+    UnityEngine.UI.Image UserLostHandsUpDepth;
 
     RectTransform UserLostCountDownRect;
     float UserLostLoadingCGNeedTime;
     float CurrentUserLostLoadingCGNeedTime;
     Transform LostTimeUI;
-    Tweener UserLostCountDownQueTw;
+    Tweener UserLostCountDownTw;
     Tweener UserLostHandsUpTw;
     Tweener UserLostLoadingExit;
     bool UserLostIsSucceed;
@@ -19,7 +19,7 @@ public class UIMD_OrbbecUserLost : UIBase
     public UIMD_OrbbecDepthMap _UIMD_OrbbecDepthMap;
     CheckWaveArms _CheckWaveArms;
     private bool IsPlayerLost=false;
-    Coroutine tmpCoroutine;
+    Coroutine UserLostTypefaceCoroutine;
     public override void Init(int UpdateFrame = 1, bool IsRunning = true)
     {
         base.Init(UpdateFrame, IsRunning);
@@ -28,7 +28,7 @@ public class UIMD_OrbbecUserLost : UIBase
         LostTimeUI = CharacterLost.transform.FindChild("CountDown/CountDownTime");
       
 
-        UserLostHansUpDepth            = my_Transform.FindChild("userLostDepth/_userLostHandsUp").GetComponent<UnityEngine.UI.Image>();
+        UserLostHandsUpDepth           = my_Transform.FindChild("userLostDepth/_userLostHandsUp").GetComponent<UnityEngine.UI.Image>();
         UserLostCountDownRect          = my_Transform.FindChild("CountDown/CountDownTime").GetComponent<RectTransform>();
         StaticManager.Instance.EventManager_Instance.AddListener(EventEnum.UserLost,(o)=> 
         {
@@ -52,21 +52,21 @@ public class UIMD_OrbbecUserLost : UIBase
 
                    FindObjectOfType<CheckWaveArms>().SetUserIDDefault();
                 }
-                UserLostHansUpDepth.fillAmount = 0;
+                UserLostHandsUpDepth.fillAmount = 0;
                 UserLostHandsUpTw.Kill(false);
 
                 Time.timeScale = 0;
-                tmpCoroutine=  StartCoroutine(SetUserLostTypeface());
+                UserLostTypefaceCoroutine=  StartCoroutine(SetUserLostTypeface());
              
             }
             else if(b == false&&UserLostIsSucceed==false)
             {
                 if (UserLostLoadingExit != null) UserLostLoadingExit.Kill();
-                UserLostCountDownQueTw.Kill(false);
-                StopCoroutine(tmpCoroutine);
+                UserLostCountDownTw.Kill(false);
+                StopCoroutine(UserLostTypefaceCoroutine);
                 IsPlayerLost = false;
           
-                UserLostHandsUpTw=DOTween.To(() => UserLostHansUpDepth.fillAmount, (p) => UserLostHansUpDepth.fillAmount = p, 1, 1).OnComplete(()=> 
+                UserLostHandsUpTw=DOTween.To(() => UserLostHandsUpDepth.fillAmount, (p) => UserLostHandsUpDepth.fillAmount = p, 1, 1).OnComplete(()=> 
                 {
                     _UIMD_OrbbecDepthMap.IsLostGameDepthMapOpen = false;
                     CharacterLost.SetActive(b);
@@ -97,7 +97,7 @@ public class UIMD_OrbbecUserLost : UIBase
                 CurrentUserLostLoadingCGNeedTime = Time.realtimeSinceStartup;
                 UserLostLoadingCGNeedTime--;
                        
-                  UserLostCountDownQueTw=  DOTween.To(() => image.fillAmount, (p) => image.fillAmount = p, UserLostLoadingCGNeedTime / 60, 1).SetEase(Ease.Linear).SetUpdate(true);
+                  UserLostCountDownTw=  DOTween.To(() => image.fillAmount, (p) => image.fillAmount = p, UserLostLoadingCGNeedTime / 60, 1).SetEase(Ease.Linear).SetUpdate(true);
 
                 if (UserLostLoadingCGNeedTime>=0)
                 {

@@ -47,9 +47,9 @@ public class UIMD_CloseAnAccount : UIBase
         Transform birdNumTrans = KillerEnemyBG.FindChild("BirdEnemy/KillerNumber");
         Transform ufoNumTrans = KillerEnemyBG.FindChild("UFOEnemy/KillerNumber");
 
-        Transform Temp = CloseAnAccount.FindChild("TotalScore");
+        Transform totalScore = CloseAnAccount.FindChild("TotalScore");
         RectTransform typeBestNumberRect = typeBestNumber.GetComponent<RectTransform>();
-        RectTransform temp1 = Temp.GetComponent<RectTransform>();
+        RectTransform totalScoreRect = totalScore.GetComponent<RectTransform>();
 
         int score = 0;
         int total = 0;
@@ -63,7 +63,7 @@ public class UIMD_CloseAnAccount : UIBase
         yield return new WaitForSeconds(1f);
         typeBestNumber.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutBounce);
         yield return new WaitForSeconds(0.4f);
-        Temp.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutBounce);
+        totalScore.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutBounce);
         yield return new WaitForSeconds(0.3f);
         KillerEnemyBestNumber.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutBounce);
         yield return new WaitForSeconds(0.2f);
@@ -88,7 +88,7 @@ public class UIMD_CloseAnAccount : UIBase
         KillerEnemyBG.DOScale(Vector3.one * 0.8f, 0.5f).SetEase(Ease.OutBounce);
         yield return new WaitForSeconds(0.5f);
         score = StaticManager.Instance.GameMainData_Instance.CurrentPlayerMoveHeight * 10;
-        SetAccountScore(Temp,
+        SetAccountScore(totalScore,
             StaticManager.Instance.UIManager_Instance._UIMD_Other.ScoreParent,
             total,
             score,
@@ -100,7 +100,7 @@ public class UIMD_CloseAnAccount : UIBase
         yield return new WaitForSeconds(2.5f);
         total = score;
         score = score + (StaticManager.Instance.GameMainData_Instance.EatStarNumber * 5);
-        SetAccountScore(Temp,
+        SetAccountScore(totalScore,
             StaticManager.Instance.UIManager_Instance._UIMD_Other.StarParent,
             total,
             score,
@@ -116,7 +116,7 @@ public class UIMD_CloseAnAccount : UIBase
             total = score;
             score = score + StaticManager.Instance.GameMainData_Instance.KillFlyEnemyNum * 1000;
             GameObject.Instantiate(enemyEfc, new Vector3(-1.5f, -1.5f, 6), enemyEfc.transform.rotation);
-            SetAccountScore(Temp,
+            SetAccountScore(totalScore,
                 flyNumTrans,
               total,
                 score,
@@ -132,7 +132,7 @@ public class UIMD_CloseAnAccount : UIBase
             total = score;
             score = score + StaticManager.Instance.GameMainData_Instance.KillBirdEnemyNum * 1500;
             GameObject.Instantiate(enemyEfc, new Vector3(0, -1.5f, 6), enemyEfc.transform.rotation);
-            SetAccountScore(Temp,
+            SetAccountScore(totalScore,
                 birdNumTrans,
               total,
                 score,
@@ -148,7 +148,7 @@ public class UIMD_CloseAnAccount : UIBase
             total = score;
             score = score + StaticManager.Instance.GameMainData_Instance.KillUFOEnemyNum * 2000;
             GameObject.Instantiate(enemyEfc, new Vector3(1.5f, -1.5f, 6), enemyEfc.transform.rotation);
-            SetAccountScore(Temp,
+            SetAccountScore(totalScore,
                 ufoNumTrans,
               total,
                 score,
@@ -168,9 +168,9 @@ public class UIMD_CloseAnAccount : UIBase
               new Vector2(-20, -100), 0.5f).SetEase(Ease.OutBounce);
 
         DOTween.To(
-              () => { return temp1.anchoredPosition; },
-              p => { temp1.anchoredPosition = p; },
-              new Vector2(temp1.anchoredPosition.x, -250), 0.5f).SetEase(Ease.OutBounce);
+              () => { return totalScoreRect.anchoredPosition; },
+              p => { totalScoreRect.anchoredPosition = p; },
+              new Vector2(totalScoreRect.anchoredPosition.x, -250), 0.5f).SetEase(Ease.OutBounce);
         yield return new WaitForSeconds(0.5f);
         int drawNum = 1;
 
@@ -232,7 +232,7 @@ public class UIMD_CloseAnAccount : UIBase
     /// </summary>
     /// <param name="parent">总分显示对象</param>
 
-    void SetAccountScore(Transform parent, Transform killParent, int fromScore, int toScore, int killFromSocre, int killToScore, TypefaceName killTypefaceName, float time)
+    void SetAccountScore(Transform parent, Transform killParent, int fromScore, int toScore, int killFromScore, int killToScore, TypefaceName killTypefaceName, float time)
     {
 
         RectTransform _RectTransform = parent.GetComponent<RectTransform>();
@@ -254,8 +254,8 @@ public class UIMD_CloseAnAccount : UIBase
             });
 
         DOTween.To(
-              () => { return killFromSocre; },
-              p => { killFromSocre = p; },
+              () => { return killFromScore; },
+              p => { killFromScore = p; },
               killToScore,
               time).SetEase(Ease.Linear).OnUpdate(() =>
               {
@@ -263,7 +263,7 @@ public class UIMD_CloseAnAccount : UIBase
                   StaticManager.Instance.TypeManager_Instance.SetTypeface(
                               killTypefaceName,
                               killParent,
-                               killFromSocre);
+                               killFromScore);
 
               });
     }

@@ -66,8 +66,8 @@ public class SoundManager : MonoBehaviour
 
     public IEnumerator  StopAppointSoundAndPlaySound(SoundName cancleSound,SoundName playSound)
     {
-        AudioSource score = GetAppointAudioSource(cancleSound);//通关界面得分时播放的音效
-        DOTween.To(() => score.volume, (p)=> { score.volume = p; }, 0f, 1f);
+        AudioSource audio = GetAppointAudioSource(cancleSound);//通关界面得分时播放的音效
+        DOTween.To(() => audio.volume, (p)=> { audio.volume = p; }, 0f, 1f);
         yield return new WaitForSeconds(1);
         PlaySound(playSound, true);
     }
@@ -79,9 +79,9 @@ public class SoundManager : MonoBehaviour
 
     public void StopSound(SoundName name,float time)
     {
-        AudioSource score = GetAppointAudioSource(name);
-        if (score!=null)
-            DOTween.To(() => score.volume, (p) => { score.volume = p; }, 0, time);
+        AudioSource audio = GetAppointAudioSource(name);
+        if (audio!=null)
+            DOTween.To(() => audio.volume, (p) => { audio.volume = p; }, 0, time);
     }
 
 

@@ -19,10 +19,10 @@ public class Bird_Enemy : F_Enemy_Status
         dir = Random.Range(0, 2) == 0 ? Vector3.left : Vector3.right;
         IsMove = true;
 
-        StartCoroutine(WaitInoke());
+        StartCoroutine(WaitInvoke());
     }
 
-    IEnumerator WaitInoke()
+    IEnumerator WaitInvoke()
     {
         yield return new WaitForSeconds(.05f);
         transform.forward = dir;

@@ -28,9 +28,9 @@ public class MinimumPassingScore : MonoBehaviour {
             txtWriter.Close();
         }
 
-        StreamReader ReadParamter = new StreamReader(path);
-        ScoresHeight = ReadParamter.ReadLine().Split('/');
-        ReadParamter.Close();
+        StreamReader reader = new StreamReader(path);
+        ScoresHeight = reader.ReadLine().Split('/');
+        reader.Close();
     }
 
     private void InitMinimumPassingScore() { 

@@ -9,55 +9,55 @@ public class GameObjectPool : MonoBehaviour
     /// </summary>
     public Dictionary<string, List<GameObject>> dic = new Dictionary<string, List<GameObject>>();
 
-    private void Add(string Typeof, GameObject obj)
+    private void Add(string poolName, GameObject obj)
     {
-        if (!dic.ContainsKey(Typeof))
+        if (!dic.ContainsKey(poolName))
         {
-            dic.Add(Typeof, new List<GameObject>());
+            dic.Add(poolName, new List<GameObject>());
         }
 
-        dic[Typeof].Add(obj);
+        dic[poolName].Add(obj);
     }
 
     public delegate void Fun(GameObject obj);
-    public GameObject Create(string Typeof, GameObject obj, Vector3 pos, Quaternion qua)
+    public GameObject Create(string poolName, GameObject obj, Vector3 pos, Quaternion qua)
     {
-        GameObject Temp = Get(Typeof);
+        GameObject poolObj = Get(poolName);
 
-        if (Temp == null)
+        if (poolObj == null)
         {
-            Temp = Instantiate(obj, pos, qua) as GameObject;
-            Add(Typeof, Temp);
+            poolObj = Instantiate(obj, pos, qua) as GameObject;
+            Add(poolName, poolObj);
         }
-        Temp.transform.position = pos;
-        Temp.transform.rotation = qua;
-        Temp.SetActive(true);
-        return Temp;
+        poolObj.transform.position = pos;
+        poolObj.transform.rotation = qua;
+        poolObj.SetActive(true);
+        return poolObj;
     }
 
-    public GameObject Create(string Typeof, GameObject obj, Vector3 pos, Quaternion qua,Fun fun)
+    public GameObject Create(string poolName, GameObject obj, Vector3 pos, Quaternion qua,Fun fun)
     {
-        GameObject Temp = Get(Typeof);
+        GameObject poolObj = Get(poolName);
 
-        if (Temp == null)
+        if (poolObj == null)
         {
-            Temp = Instantiate(obj, pos, qua) as GameObject;
-            Add(Typeof, Temp);
+            poolObj = Instantiate(obj, pos, qua) as GameObject;
+            Add(poolName, poolObj);
         }
-        Temp.transform.position = pos;
-        Temp.transform.rotation = qua;
-        Temp.SetActive(true);
+        poolObj.transform.position = pos;
+        poolObj.transform.rotation = qua;
+        poolObj.SetActive(true);
         if (fun != null)
         {
-            fun(Temp);
+            fun(poolObj);
         }
-        return Temp;
+        return poolObj;
     }
-    public GameObject Get(string Typeof)
+    public GameObject Get(string poolName)
     {
-        if (dic.ContainsKey(Typeof))
+        if (dic.ContainsKey(poolName))
         {
-            foreach (var item in dic[Typeof])
+            foreach (var item in dic[poolName])
             {
                 if (item != null)
                 {

@@ -35,16 +35,16 @@ public class Player_Attack : MonoBehaviour {
 
     /**创建左手子弹*/
     private void LeftHandsUpCreateBullet(object ob) {
-        BulletFolowEnemyAttack();
+        BulletFollowEnemyAttack();
     }
 
     /**创建右手子弹*/
     private void RightHandsUpCreateBullet(object ob) {
-        BulletFolowEnemyAttack();
+        BulletFollowEnemyAttack();
     }
 
     /**子弹追踪敌人*/
-    private void BulletFolowEnemyAttack() {
+    private void BulletFollowEnemyAttack() {
         if (!StaticManager.Instance.Player_Status_Instance.IsBeInJured) {
             if (IsAttack && StaticManager.Instance.GameMainData_Instance.IsStartGame) {
                 tmpBullet = null;

@@ -244,9 +244,9 @@ public class PedalCreateAndRecycle : F_Resource_Status
 
         StaticManager.Instance.Player_Controller_Instance.PlayerPosX = 0;
         StaticManager.Instance.DeathPedalMove_Instance.DeathPedalMovePlayer();
-        foreach (var VARIABLE in FindObjectsOfType<Stage_Pedal>())
+        foreach (var stagePedal in FindObjectsOfType<Stage_Pedal>())
         {
-            VARIABLE.IsCreateSoul = true;
+            stagePedal.IsCreateSoul = true;
         }
     }
     public IEnumerator ClearPedal()

@@ -20,9 +20,9 @@ public class Broken_Pedal : F_Pedal_Status
     {
         base.SpecialFunction();
         StaticManager.Instance.GameObjectPool_Instance.Create(BoomEfc.name,BoomEfc, transform.position, Quaternion.identity).transform.parent= StaticManager.Instance.PedalCreateAndRecycle_Instance.pool.transform;
-        StartCoroutine(WaitForSeconds());
+        StartCoroutine(BreakAndRecycle());
     }
-    IEnumerator WaitForSeconds()
+    IEnumerator BreakAndRecycle()
     {
         transform.DOScale(Vector3.zero, .5f);
         yield return new WaitForSeconds(.5f);

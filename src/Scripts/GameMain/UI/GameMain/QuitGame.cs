@@ -14,7 +14,7 @@ public class QuitGame : MonoBehaviour
     private float QuitGameCurrentTime;
     private DG.Tweening.Tweener my_DT;
     private float IdleExitCancleTime = 0.2f;
-    private float CurrengIdleExitCancleTime;
+    private float CurrentIdleExitCancleTime;
 
     private float currentDelayTime;
     private float delayTime = 0.5f;
@@ -58,9 +58,9 @@ public class QuitGame : MonoBehaviour
     {
         if (current45MgrOpenStage)
         {
-            CurrengIdleExitCancleTime += Time.unscaledDeltaTime;
+            CurrentIdleExitCancleTime += Time.unscaledDeltaTime;
 
-            if (CurrengIdleExitCancleTime >= IdleExitCancleTime)
+            if (CurrentIdleExitCancleTime >= IdleExitCancleTime)
             {
                 QuitGameCurrentTime -= Time.unscaledDeltaTime;
                 QuitGameBar.fillAmount = QuitGameCurrentTime / QuitGameNeedTime;
@@ -102,7 +102,7 @@ public class QuitGame : MonoBehaviour
         if ((bool)p)
         {
             currentDelayTime += Time.unscaledDeltaTime;
-            CurrengIdleExitCancleTime = 0;
+            CurrentIdleExitCancleTime = 0;
 
             if (currentDelayTime >= delayTime)
             {

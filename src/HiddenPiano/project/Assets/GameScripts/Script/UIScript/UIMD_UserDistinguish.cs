@@ -12,15 +12,15 @@ public class UIMD_UserDistinguish :UIBase{
 	public GameObject dynamic3D;
 	public bool IsIRQ = false;
 	GameObject serverData=null;
-	private Tweener tmpTw;
-	private Image tempUserImage;
-	private Coroutine tmpCoroutine;
-	private Coroutine tmpCoroutine2;
+	private Tweener userImageTw;
+	private Image userImage;
+	private Coroutine distinguishCoroutine;
+	private Coroutine userLostCoroutine;
 	
 	public override void Init(int UpdateFrame = 1,bool IsRunning = true){
 		base.Init(UpdateFrame,IsRunning);
 		serverData= Resources.Load<GameObject>("ScenePrefabs/GameServerDate");//服务器数据加载
-		tempUserImage = my_Transform.FindChild("User/BeUser").GetComponent<Image>();
+		userImage = my_Transform.FindChild("User/BeUser").GetComponent<Image>();
 		StaticManager.Instance.EventManager_Instance.AddListener(EventEnum.UserDistinguish,o=>{
 			if(StaticManager.IsUserEnterGame)//如果有玩家进入游戏
 			{
@@ -31,48 +31,48 @@ public class UIMD_UserDistinguish :UIBase{
 					//扫描区域加载动画
 					//扫描区域完成后 扫描区域隐藏  玩家高亮
 					//黑标转场动画
-					tmpCoroutine=StartCoroutine(UserUserDistinguishTransitionNewbieGuideTransition());//新手引导
+					distinguishCoroutine=StartCoroutine(UserDistinguishTransitionNewbieGuide());//新手引导
 				}
 				else if (!IsCGIngGoGame && StaticManager.CurrentGame==CurrentGameInterface.CGIdleScene)//CG首页扫描
 				{
 					IsCGIngGoGame=true;
-					tmpCoroutine=StartCoroutine(CGLoadingMainGame());
+					distinguishCoroutine=StartCoroutine(CGLoadingMainGame());
 				}
 			}
 		});
 
 		StartFunction += ()=>{
 			StartCoroutine(OpenOrbbecLoading());
-			StartCoroutine(ImageCrossFadeAlphaBingPang(transform.FindChild("UserIndicate").GetComponent<Image>(),1f));
+			StartCoroutine(ImageCrossFadeAlphaPingPong(transform.FindChild("UserIndicate").GetComponent<Image>(),1f));
 
 			AutoOpenGame();//ai自动游戏
 		};
 		UpdateFunction +=()=>{
 			if(IsIRQ){
-				StopCoroutine(tmpCoroutine);
+				StopCoroutine(distinguishCoroutine);
 				IsIRQ=false;
 			}
 		};
 
 	}
 
-	public IEnumerator UserUserDistinguishTransitionNewbieGuideTransition()
+	public IEnumerator UserDistinguishTransitionNewbieGuide()
 	{
 		//3d模型消失
 		if (StaticManager.CurrentGame!=CurrentGameInterface.CGIdleIngMainGameScene)
 		{
-		tmpTw.Kill(false);
+		userImageTw.Kill(false);
 
-		tmpTw=DOTween.To(()=>tempUserImage.fillAmount,p=>tempUserImage.fillAmount=p,1,2f).OnComplete(()=>{
+		userImageTw=DOTween.To(()=>userImage.fillAmount,p=>userImage.fillAmount=p,1,2f).OnComplete(()=>{
 			StaticManager.Instance.UIManager_Instance._UIMD_OrbbecDepthMap.IsCharacterDistinguishDepthMapOpen=false;
 		});//播放扫描动画
-		tmpCoroutine2=StartCoroutine(IdleMainUserLostEvent());
+		userLostCoroutine=StartCoroutine(IdleMainUserLostEvent());
 		StaticManager.Instance.SoundManager_Instance.PlaySound(SoundName.DepthFull,false);
 		yield return new WaitForSeconds(2.1f);
 			
-			StopCoroutine(tmpCoroutine2);
+			StopCoroutine(userLostCoroutine);
 		//黑标转场动画
-		StartCoroutine(SetIDynamic3DNoShow());
+		StartCoroutine(SetDynamic3DNoShow());
 		StaticManager.Instance.UIManager_Instance.
 		BlackTransitionalperiod(1,1.5f,()=>{
 				StaticManager.Instance.UIManager_Instance._UIMD_NewbieGuide.StartInvokeing();//显示新手引导
@@ -114,14 +114,14 @@ public class UIMD_UserDistinguish :UIBase{
 	////开启CG主界面的加载过程
 	private IEnumerator CGLoadingMainGame()
 	{
-		Image tempUserImage = my_Transform.FindChild("User/BeUser").GetComponent<Image>();
-		tmpTw=DOTween.To(()=>tempUserImage.fillAmount,p=>tempUserImage.fillAmount=p,1,2f).OnComplete(()=>{
+		Image userImage = my_Transform.FindChild("User/BeUser").GetComponent<Image>();
+		userImageTw=DOTween.To(()=>userImage.fillAmount,p=>userImage.fillAmount=p,1,2f).OnComplete(()=>{
 			StaticManager.Instance.UIManager_Instance._UIMD_OrbbecDepthMap.IsCharacterDistinguishDepthMapOpen=false;
 		});//播放扫描动画
 		StaticManager.Instance.SoundManager_Instance.PlaySound(SoundName.DepthFull,false);
-			tmpCoroutine2=StartCoroutine(CGIdleMainUserLostEvent());//丢失
+			userLostCoroutine=StartCoroutine(CGIdleMainUserLostEvent());//丢失
 			yield return new WaitForSeconds(2.1f);
-			StopCoroutine(tmpCoroutine2);
+			StopCoroutine(userLostCoroutine);
 		PlayCGBackGround tmpCGBG = FindObjectOfType(typeof(PlayCGBackGround)) as PlayCGBackGround;
 		tmpCGBG.StopCGBG();
 		RectTransform tmpRect = StaticManager.Instance.UIManager_Instance.Blacking.GetComponent<RectTransform>();
@@ -137,10 +137,10 @@ public class UIMD_UserDistinguish :UIBase{
 		while(true){
 			if(OrbbecController.Instance!=null){
 				if(OrbbecController.Instance.IdleMainUserLost){
-					tmpTw.Kill(false);
+					userImageTw.Kill(false);
 					IsGoOnGame=false;
-					tmpTw=DOTween.To(()=>tempUserImage.fillAmount,p=>tempUserImage.fillAmount=p,0,1f);
-					StopCoroutine(tmpCoroutine);
+					userImageTw=DOTween.To(()=>userImage.fillAmount,p=>userImage.fillAmount=p,0,1f);
+					StopCoroutine(distinguishCoroutine);
 					OrbbecController.Instance.DropAllUsers();
 					OrbbecController.Instance.IdleMainUserLost = false;
 					FindObjectOfType<AIAutoGame>().ReStartCurTime();
@@ -153,9 +153,9 @@ public class UIMD_UserDistinguish :UIBase{
 	IEnumerator CGIdleMainUserLostEvent(){
 		while(true){
 			if(OrbbecController.Instance.IdleMainUserLost){
-				tmpTw.Kill(false);
-				tmpTw=DOTween.To(()=>tempUserImage.fillAmount,p=>tempUserImage.fillAmount=p,0,1f);
-				StopCoroutine(tmpCoroutine);
+				userImageTw.Kill(false);
+				userImageTw=DOTween.To(()=>userImage.fillAmount,p=>userImage.fillAmount=p,0,1f);
+				StopCoroutine(distinguishCoroutine);
 				OrbbecController.Instance.DropAllUsers();
 				IsCGIngGoGame = false;
 				OrbbecController.Instance.IdleMainUserLost = false;
@@ -170,18 +170,18 @@ public class UIMD_UserDistinguish :UIBase{
 	void AutoOpenGame(){
 		if(StaticManager.CurrentGame == CurrentGameInterface.CGIdleIngMainGameScene)
 		{
-			tmpCoroutine=StartCoroutine(UserUserDistinguishTransitionNewbieGuideTransition());
+			distinguishCoroutine=StartCoroutine(UserDistinguishTransitionNewbieGuide());
 		}
 	}
 
-	private IEnumerator SetIDynamic3DNoShow(){
+	private IEnumerator SetDynamic3DNoShow(){
 		DOTween.To(()=>BlackIng3D.material.color,p=>BlackIng3D.material.color=p,new Color(0f,0f,0f,1f),1.5f);
 		yield return new WaitForSeconds(1.5f);
 		Destroy(dynamic3D);
 		yield return null;
 	}
 
-	private IEnumerator ImageCrossFadeAlphaBingPang(Image image,float maxAlpha){
+	private IEnumerator ImageCrossFadeAlphaPingPong(Image image,float maxAlpha){
 		while(true){
 			image.DOFade(0,1.5f);
 			yield return new WaitForSeconds(1.5f);

@@ -21,7 +21,7 @@ public class UIMD_WingProgressBar :UIBase{
 	public bool IsInvokeWingBarFun;
 	private Transform WingBarTimeTrans;
 	private RectTransform WingUIMoveTrans;
-	private Tweener tmpTw;
+	private Tweener WingUIHideTw;
 	private Vector2 tmpV2_1;
 	private Vector2 tmpV2_2;
 	public int WingUserNumber=0;
@@ -81,9 +81,9 @@ public class UIMD_WingProgressBar :UIBase{
 	public void WingBarUIShow(){
 		if(IsInvokeWingBarFun)
 		{
-			if(tmpTw!=null)
+			if(WingUIHideTw!=null)
 			{
-				tmpTw.Kill(false);
+				WingUIHideTw.Kill(false);
 			}
 			IsInvokeWingBarFun=false;
 			my_GameObject.SetActive(true);
@@ -101,7 +101,7 @@ public class UIMD_WingProgressBar :UIBase{
 				IsOpenWingBarCountDown = false;
 				DOTween.To(()=>WingBarFull.fillAmount,p=>WingBarFull.fillAmount=p,0,0.5f);
 				DOTween.To(()=>WingBarWing.anchoredPosition,p=>WingBarWing.anchoredPosition=p,WingBarWingPos,0.5f);
-				tmpTw=DOTween.To(()=>WingUIMoveTrans.anchoredPosition,p=>WingUIMoveTrans.anchoredPosition=p,Vector2.up*250,0.5f).OnComplete(()=>{
+				WingUIHideTw=DOTween.To(()=>WingUIMoveTrans.anchoredPosition,p=>WingUIMoveTrans.anchoredPosition=p,Vector2.up*250,0.5f).OnComplete(()=>{
 					my_GameObject.SetActive(false);
 				});
 			}
