@@ -4,7 +4,7 @@ public class CreateCGBGScripts : MonoBehaviour {
 
     private void Start() {
         if(FindObjectOfType<PlayCGBackGround>() == null) {
-            GameObject go = new GameObject("CGBG", typeof(PlayCGBackGround));
+            new GameObject("CGBG", typeof(PlayCGBackGround));
             Destroy(this.gameObject);
         }
     }

@@ -123,18 +123,16 @@ public class DeadCreateStar : MonoBehaviour {
                     }
                 }
 
-                GameObject gameObject = null;
-
-                gameObject = StaticManager.Instance.GameObjectPool_Instance.Create(go.name, go, 
+                GameObject createObj = StaticManager.Instance.GameObjectPool_Instance.Create(go.name, go, 
                     new Vector3(CurrentMap[count][j].posX, i, 0), Quaternion.identity, p => {
                         p.transform.DOScale(Vector3.one, 0.3f);
                         p.GetComponent<Collider>().enabled = true;
                     });
 
-                gameObject.transform.parent = StaticManager.Instance.PedalCreateAndRecycle_Instance.pool.transform;
+                createObj.transform.parent = StaticManager.Instance.PedalCreateAndRecycle_Instance.pool.transform;
 
-                if (!starObj.Contains(gameObject)) {
-                    starObj.Add(gameObject);
+                if (!starObj.Contains(createObj)) {
+                    starObj.Add(createObj);
                 }
 
                 if(curTimeFlag++ > timeFlag) {

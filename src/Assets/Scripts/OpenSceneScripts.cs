@@ -37,7 +37,7 @@ public class OpenSceneScripts : MonoBehaviour {
     private IEnumerator CreateWing() {
         while (true) {
             if (OrbbecController.Instance != null && OrbbecController.Instance.userLostFlag) {
-                GameObject go = new GameObject("Wing", typeof(CheckWaveArms));
+                new GameObject("Wing", typeof(CheckWaveArms));
                 break;
             } else {
                 yield return new WaitForSeconds(0.5f);

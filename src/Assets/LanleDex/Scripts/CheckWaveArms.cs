@@ -90,7 +90,6 @@ public class CheckWaveArms : MonoBehaviour
 
     private Vector3 curLeftHandPos, curRightHandPos;
     private WaveStatus curStatus;
-    private int tmpInt;
 
 	private OrbbecUser _OrbbecUser;
 

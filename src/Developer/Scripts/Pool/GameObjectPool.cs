@@ -26,7 +26,7 @@ public class GameObjectPool : MonoBehaviour
 
         if (poolObj == null)
         {
-            poolObj = Instantiate(obj, pos, qua) as GameObject;
+            poolObj = Instantiate(obj, pos, qua);
             Add(poolName, poolObj);
         }
         poolObj.transform.position = pos;
@@ -41,7 +41,7 @@ public class GameObjectPool : MonoBehaviour
 
         if (poolObj == null)
         {
-            poolObj = Instantiate(obj, pos, qua) as GameObject;
+            poolObj = Instantiate(obj, pos, qua);
             Add(poolName, poolObj);
         }
         poolObj.transform.position = pos;

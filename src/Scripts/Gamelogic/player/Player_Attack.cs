@@ -47,7 +47,6 @@ public class Player_Attack : MonoBehaviour {
     private void BulletFollowEnemyAttack() {
         if (!StaticManager.Instance.Player_Status_Instance.IsBeInJured) {
             if (IsAttack && StaticManager.Instance.GameMainData_Instance.IsStartGame) {
-                tmpBullet = null;
                 tmpEnemy = null;
 
                 tmpBullet = StaticManager.Instance.GameObjectPool_Instance.Create(Bullet.name, Bullet, (transform.position + Vector3.up), Quaternion.identity);
@@ -56,7 +55,7 @@ public class Player_Attack : MonoBehaviour {
 
                 if (StaticManager.Instance.EnemyCreateAndRecycle_Instance.EnemyObj.Count > 0) {
                     for (int i = 0; i < StaticManager.Instance.EnemyCreateAndRecycle_Instance.EnemyObj.Count; i++) {
-                        tmpVisitEnemy = StaticManager.Instance.EnemyCreateAndRecycle_Instance.EnemyObj[i].gameObject;
+                        tmpVisitEnemy = StaticManager.Instance.EnemyCreateAndRecycle_Instance.EnemyObj[i];
                         if (tmpVisitEnemy.activeSelf && (Vector3.Distance(tmpBullet.transform.position, tmpVisitEnemy.transform.position) < 10f)) {
                             tmpEnemy = tmpVisitEnemy;
                             break;

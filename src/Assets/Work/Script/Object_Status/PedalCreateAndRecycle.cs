@@ -32,7 +32,6 @@ public class PedalCreateAndRecycle : F_Resource_Status
     GameObject tmpPedal;
     GameObject tmpProp;
     GameObject tempObj;
-    static GameObjectPool.Fun ff;
     IEnumerator Start()
     {
         pool = GameObject.FindGameObjectWithTag("Pool");
@@ -261,8 +260,7 @@ public class PedalCreateAndRecycle : F_Resource_Status
                 StaticManager.Instance.PropCreateRecycle_Instance.PropObj.Remove(recycleProp);
                 StaticManager.Instance.PropCreateRecycle_Instance.Recycle(recycleProp);
             }
-            var obj = PedalObj[i].transform.gameObject;
-            obj.transform.DOScale(Vector3.zero, 1f);
+            PedalObj[i].transform.DOScale(Vector3.zero, 1f);
         }
         yield return new WaitForSeconds(1f);
         for (int i = 0; i < PedalObj.Count; i++)

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using System.Collections;
 using UnityEngine;
-using DG.Tweening;
 public class Broken_Pedal : F_Pedal_Status
 {
     [HideInInspector]

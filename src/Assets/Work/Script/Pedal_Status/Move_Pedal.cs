@@ -17,8 +17,6 @@ public class Move_Pedal : F_Pedal_Status
     bool IsMove;
     private Transform my_Transform;
     bool IsInvoke;
-    Collision tmpCollider;
-    Coroutine tmpCoroutine;
     // Start is called before the first frame update
     void Start()
     {

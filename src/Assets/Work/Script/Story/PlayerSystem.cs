@@ -168,7 +168,6 @@ public class PlayerSystem : MonoBehaviour
                 {
                     StaticManager.Instance.SoundManager_Instance.PlaySound(background, false);
                 }
-                var score = StaticManager.Instance.SoundManager_Instance.GetAppointAudioSource(background);
                 isPlayingBackGroundMusic = false;
             }
             while (true)

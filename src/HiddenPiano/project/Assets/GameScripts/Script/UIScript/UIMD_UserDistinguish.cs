@@ -114,7 +114,6 @@ public class UIMD_UserDistinguish :UIBase{
 	////开启CG主界面的加载过程
 	private IEnumerator CGLoadingMainGame()
 	{
-		Image userImage = my_Transform.FindChild("User/BeUser").GetComponent<Image>();
 		userImageTw=DOTween.To(()=>userImage.fillAmount,p=>userImage.fillAmount=p,1,2f).OnComplete(()=>{
 			StaticManager.Instance.UIManager_Instance._UIMD_OrbbecDepthMap.IsCharacterDistinguishDepthMapOpen=false;
 		});//播放扫描动画
@@ -122,8 +121,7 @@ public class UIMD_UserDistinguish :UIBase{
 			userLostCoroutine=StartCoroutine(CGIdleMainUserLostEvent());//丢失
 			yield return new WaitForSeconds(2.1f);
 			StopCoroutine(userLostCoroutine);
-		PlayCGBackGround tmpCGBG = FindObjectOfType(typeof(PlayCGBackGround)) as PlayCGBackGround;
-		tmpCGBG.StopCGBG();
+		FindObjectOfType<PlayCGBackGround>().StopCGBG();
 		RectTransform tmpRect = StaticManager.Instance.UIManager_Instance.Blacking.GetComponent<RectTransform>();
 		tmpRect.SetSiblingIndex(tmpRect.transform.parent.childCount-1);
 		StaticManager.Instance.UIManager_Instance.BlackTransitionalperiod(1f,0.5f);
@@ -195,7 +193,7 @@ public class UIMD_UserDistinguish :UIBase{
 			yield return null;
 		}
 		if(StaticManager.CurrentGame==CurrentGameInterface.MainGameScene){
-			DOTween.To(()=>BlackIng3D.material.color,p=>BlackIng3D.material.color=p,new Color(0f,0f,0f,0),0.5f).SetDelay(1f);;
+			DOTween.To(()=>BlackIng3D.material.color,p=>BlackIng3D.material.color=p,new Color(0f,0f,0f,0),0.5f).SetDelay(1f);
 		}
 	}
 }
