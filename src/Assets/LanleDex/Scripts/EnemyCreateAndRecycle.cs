@@ -43,40 +43,38 @@ public class EnemyCreateAndRecycle : F_Resource_Status
 
     public void RandomCreate(Vector3 pos)
     {
-        GameObject particleObj;
+        GameObject enemyPrefab;
         if (pos.y <= 240)
         {
-            particleObj = FindEnemy("Fly_Enemy");
+            enemyPrefab = FindEnemy("Fly_Enemy");
         }
         else if (pos.y <= 840)
         {
-            particleObj = FindEnemy("Bird_Enemy");
+            enemyPrefab = FindEnemy("Bird_Enemy");
         }
         else
         {
-            particleObj = FindEnemy("UFO_Enemy");
+            enemyPrefab = FindEnemy("UFO_Enemy");
         }
 
-        Create(particleObj, pos);
+        Create(enemyPrefab, pos);
 
     }
 
     public override GameObject Create(GameObject obj, Vector3 pos)
     {
-        GameObject particle = StaticManager.Instance.GameObjectPool_Instance.Create(obj.name, obj, pos, obj.transform.rotation);
-        particle.transform.parent = StaticManager.Instance.PedalCreateAndRecycle_Instance.pool.transform;
-        if (!EnemyObj.Contains(particle))
+        GameObject createEnemyObj = StaticManager.Instance.GameObjectPool_Instance.Create(obj.name, obj, pos, obj.transform.rotation);
+        createEnemyObj.transform.parent = StaticManager.Instance.PedalCreateAndRecycle_Instance.pool.transform;
+        if (!EnemyObj.Contains(createEnemyObj))
         {
-            EnemyObj.Add(particle);
+            EnemyObj.Add(createEnemyObj);
         }
-        return particle;
+        return createEnemyObj;
     }
 
     public void CreateSoul(Vector3 pos)
     {
-        GameObject particleObj;
-        particleObj = FindEnemy("Soul_Enemy");
-        Create(particleObj, pos);
+        Create(FindEnemy("Soul_Enemy"), pos);
     }
 
     public IEnumerator ClearEnemy()
